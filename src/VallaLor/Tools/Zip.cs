@@ -1,0 +1,45 @@
+using Ionic.Zip;
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace VallaLor.Tools
+{
+    public class Zip
+    {
+        public static void UnpackUpdateZip(string pFile, string pDestPath = "")
+        {
+            string path = string.IsNullOrEmpty(pDestPath) ? Application.StartupPath : pDestPath;
+            using (ZipFile zipFile = ZipFile.Read(pFile))
+            {
+                ZipEntry zipEntry = null;
+
+                try
+                {
+                    string basePath = Path.GetFullPath(path);
+                    if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                        basePath += Path.DirectorySeparatorChar;
+
+                    foreach (var zipEntry1 in from f in zipFile
+                                              where f.IsDirectory == false
+                                              select f)
+                    {
+                            
+                        zipEntry = zipEntry1;
+                        string targetPath = Path.GetFullPath(Path.Combine(basePath, zipEntry1.FileName));
+                        if (!targetPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
+                            throw new IOException($"Путь {zipEntry1.FileName} выходит за пределы папки {basePath}");
+                        zipEntry1.Extract(path, ExtractExistingFileAction.OverwriteSilently);
+                        zipEntry = null;
+                    }
+
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show($"Ошбика распаковки файла {zipEntry?.FileName} : {ex}");
+                }
+            }
+        }
+    }
+}
