@@ -1,0 +1,8 @@
+namespace VallaLor
+{
+    public enum FileUpdateType
+    {
+        PlainFile,
+        Archive
+    }
+}
