@@ -340,6 +340,7 @@ namespace VallaLor
         private void BtnManualConnect_Click(object sender, EventArgs e)
         {
             txtConnectError.Text = "";
+            _updateSourceUrl = txtUpdateFolder.Text;
             DownloadConfigFileAndPrepare();
             if (_allowRun)
             {
