@@ -56,7 +56,7 @@ namespace VallaLor
                   if (!Directory.Exists(linkpath))
                   {
                       var sec = new DirectorySecurity();
-                      var securityIdentifier = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                      var securityIdentifier = WindowsIdentity.GetCurrent().User;
                       var account = (NTAccount)securityIdentifier.Translate(typeof(NTAccount));
                       var accessRule = new FileSystemAccessRule(account.Value, FileSystemRights.FullControl,
                           InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None,
@@ -70,7 +70,7 @@ namespace VallaLor
                   if (File.Exists(runFile))
                   {
                       RemoveAds(runFile);
-                      Process.Start(runFile);
+                      Process.Start(new ProcessStartInfo { FileName = runFile, WorkingDirectory = linkpath });
                       Application.Exit();
                       return;
                   }
@@ -186,7 +186,7 @@ namespace VallaLor
             ControlExtentions.InvokeIfNeeded(pbDownload, () => { pbDownload.Value = 0; });
             _sw.Start();
 
-            _webClient.DownloadFileAsync(address, destFilePath);
+            _webClient.DownloadFileAsync(address, destFilePath, destFilePath);
         }
 
         private void WebClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
@@ -196,10 +196,23 @@ namespace VallaLor
             _sw.Stop();
             _sw.Reset();
 
+            if (e.Error != null)
+            {
+                try
+                {
+                    File.Delete((string)e.UserState);
+                }
+                catch {}
+                MessageBox.Show($"Ошибка загрузки файла {_currentDownloadFile.FileName} : {e.Error.Message}");
+                return;
+            }
 
             if (_currentDownloadFile.FileType == FileUpdateType.Archive)
             {
-                Zip.UnpackUpdateZip(_currentDownloadFile.FileName);
+                if (!Zip.UnpackUpdateZip(_currentDownloadFile.FileName))
+                {
+                    return;
+                }
                 File.Delete(_currentDownloadFile.FileName);
             }
 
@@ -245,6 +258,10 @@ namespace VallaLor
                     ControlExtentions.InvokeIfNeeded(btnErrorStart, () => { btnErrorStart.Visible = true; });
                 }
                 return;
+            }
+            finally
+            {
+                wc.Dispose();
             }
 
             ConfigReader.ReadConfigFile();
@@ -352,12 +369,12 @@ namespace VallaLor
         {
             try
             {
-                if (txtSpeed.Text != (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0"))
+                if (txtSpeed.Text != (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0.00") + " КБ/с")
                 {
                     ControlExtentions.InvokeIfNeeded(txtSpeed,
                         () =>
                         {
-                            txtSpeed.Text = (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0,00") +
+                            txtSpeed.Text = (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0.00") +
                                             " КБ/с";
                         });
                 }
@@ -370,8 +387,8 @@ namespace VallaLor
                 ControlExtentions.InvokeIfNeeded(txtKb,
                     () =>
                     {
-                        txtKb.Text = (Convert.ToDouble(e.BytesReceived)/1024).ToString("0,00") + @" КБ  /  " +
-                                     (Convert.ToDouble(e.TotalBytesToReceive)/1024).ToString("0,00") + @" КБ";
+                        txtKb.Text = (Convert.ToDouble(e.BytesReceived)/1024).ToString("0.00") + @" КБ  /  " +
+                                     (Convert.ToDouble(e.TotalBytesToReceive)/1024).ToString("0.00") + @" КБ";
                     });
             }
             catch (Exception ex)

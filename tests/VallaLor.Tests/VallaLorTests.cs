@@ -62,7 +62,12 @@ namespace VallaLor.Tests
                 "<file>readme.txt</file>" +
                 "</files></config>");
 
-            ConfigReader.ReadConfigFile(config);
+            // the file can only be read, as in a folder the user cannot write to
+            using (new FileStream(config, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                ConfigReader.ReadConfigFile(config);
+                Assert.Equal("http://localhost:8000/", ConfigReader.GetUpdateSource(config));
+            }
 
             Assert.Equal("http://localhost:8000/", ConfigReader.UpdateSourceAddress);
             var files = ConfigReader.FullUpdateFileList;
@@ -72,7 +77,6 @@ namespace VallaLor.Tests
             Assert.Equal(new[] { new Version(1, 2, 3, 4), new Version(2, 0), null, null }, files.Select(f => f.FileVersion).ToArray());
             Assert.Equal(new[] { false, false, true, false }, files.Select(f => f.IsCustom).ToArray());
 
-            Assert.Equal("http://localhost:8000/", ConfigReader.GetUpdateSource(config));
             Assert.Equal("http://203.0.113.10/SyreToClient/", ConfigReader.GetUpdateSource());
         }
 

@@ -24,7 +24,7 @@ namespace VallaLor.Tools
                         return "http://203.0.113.10/SyreToClient/";
                 }
 
-                using (FileStream fileStream = new FileStream(pFileName, FileMode.Open))
+                using (FileStream fileStream = new FileStream(pFileName, FileMode.Open, FileAccess.Read))
                 {
                     return XElement.Load(fileStream).Element("update_soure_address").Value;
                 }
@@ -42,9 +42,11 @@ namespace VallaLor.Tools
                 pFileName = Path.Combine(Application.StartupPath, "launcher_config.xml");
 
 
-            FileStream file = new FileStream(pFileName, FileMode.Open);
-            var x = XElement.Load(file);
-            file.Close();
+            XElement x;
+            using (FileStream file = new FileStream(pFileName, FileMode.Open, FileAccess.Read))
+            {
+                x = XElement.Load(file);
+            }
 
             UpdateSourceAddress = x.Element("update_soure_address").Value;
 

@@ -8,7 +8,7 @@ namespace VallaLor.Tools
 {
     public class Zip
     {
-        public static void UnpackUpdateZip(string pFile, string pDestPath = "")
+        public static bool UnpackUpdateZip(string pFile, string pDestPath = "")
         {
             string path = string.IsNullOrEmpty(pDestPath) ? Application.StartupPath : pDestPath;
             using (ZipFile zipFile = ZipFile.Read(pFile))
@@ -38,8 +38,11 @@ namespace VallaLor.Tools
                 catch (Exception ex)
                 {
                     MessageBox.Show($"Ошбика распаковки файла {zipEntry?.FileName} : {ex}");
+                    return false;
                 }
             }
+
+            return true;
         }
     }
 }
