@@ -369,13 +369,13 @@ namespace VallaLor
         {
             try
             {
-                if (txtSpeed.Text != (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0.00") + " КБ/с")
+                var speed = (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0.00") + " КБ/с";
+                if (txtSpeed.Text != speed)
                 {
                     ControlExtentions.InvokeIfNeeded(txtSpeed,
                         () =>
                         {
-                            txtSpeed.Text = (Convert.ToDouble(e.BytesReceived)/1024/_sw.Elapsed.TotalSeconds).ToString("0.00") +
-                                            " КБ/с";
+                            txtSpeed.Text = speed;
                         });
                 }
 
