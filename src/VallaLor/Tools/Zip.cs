@@ -21,16 +21,16 @@ namespace VallaLor.Tools
                     if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                         basePath += Path.DirectorySeparatorChar;
 
-                    foreach (var zipEntry1 in from f in zipFile
-                                              where f.IsDirectory == false
-                                              select f)
+                    foreach (var entry in from f in zipFile
+                                         where f.IsDirectory == false
+                                         select f)
                     {
                             
-                        zipEntry = zipEntry1;
-                        string targetPath = Path.GetFullPath(Path.Combine(basePath, zipEntry1.FileName));
+                        zipEntry = entry;
+                        string targetPath = Path.GetFullPath(Path.Combine(basePath, entry.FileName));
                         if (!targetPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
-                            throw new IOException($"Путь {zipEntry1.FileName} выходит за пределы папки {basePath}");
-                        zipEntry1.Extract(path, ExtractExistingFileAction.OverwriteSilently);
+                            throw new IOException($"Путь {entry.FileName} выходит за пределы папки {basePath}");
+                        entry.Extract(path, ExtractExistingFileAction.OverwriteSilently);
                         zipEntry = null;
                     }
 
