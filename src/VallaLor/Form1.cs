@@ -66,7 +66,7 @@ namespace VallaLor
                           .SetAccessControl(sec);
                   }
                   
-                  var runFile = Path.Combine(linkpath, "VallaLor.exe");
+                  var runFile = Path.Combine(linkpath, _launcherAppName);
                   if (File.Exists(runFile))
                   {
                       RemoveAds(runFile);
@@ -75,7 +75,7 @@ namespace VallaLor
                       return;
                   }
 
-                  File.Copy(Path.Combine(Application.StartupPath, "VallaLor.exe"), runFile);
+                  File.Copy(Path.Combine(Application.StartupPath, _launcherAppName), runFile);
                   RemoveAds(runFile);
 
                     var psi = new ProcessStartInfo
