@@ -156,8 +156,7 @@ namespace VallaLor
                 File.Delete(path);
             }
 
-            var shortcutAddress = path;
-            var shortcut = shell.CreateShortcut(shortcutAddress) as IWshShortcut;
+            var shortcut = shell.CreateShortcut(path) as IWshShortcut;
             shortcut.Description = @"SyreTo";
             shortcut.TargetPath = Path.Combine(Application.StartupPath, _launcherAppName); //exe
             shortcut.WorkingDirectory = Application.StartupPath;
